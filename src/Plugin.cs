@@ -55,7 +55,7 @@ public sealed class Plugin : BaseUnityPlugin
         }
 
         _harmony = new Harmony(PluginGuid);
-        HarmonyMethod suffix = new(AccessTools.Method(typeof(Plugin), nameof(ApplyStandingBrazierSetting)));
+        HarmonyMethod postfix = new(AccessTools.Method(typeof(Plugin), nameof(ApplyStandingBrazierSetting)));
         int patched = 0;
         foreach (string methodName in SettingFields.Keys)
         {
@@ -68,7 +68,7 @@ public sealed class Plugin : BaseUnityPlugin
                 continue;
             }
 
-            _harmony.Patch(method, postfix: suffix);
+            _harmony.Patch(method, postfix: postfix);
             patched++;
         }
 
